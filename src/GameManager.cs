@@ -36,18 +36,21 @@ public class GameManager : MonoBehaviour
 
     private void Awake()
     {
+        // A reloaded scene's copy is dropped; the kept instance takes that scene's canvas.
         if (Instance != null && Instance != this)
         {
             Destroy(this.gameObject);
         }
-        
-        Instance = this;
-        DontDestroyOnLoad(this.gameObject);
+        else
+        {
+            Instance = this;
+            DontDestroyOnLoad(this.gameObject);
+        }
 
         var ui = GameObject.Find("InGameCanvas");
         if (ui)
         {
-            gameCanvas = ui.GetComponent<InGameCanvas>();
+            Instance.gameCanvas = ui.GetComponent<InGameCanvas>();
         }
     }
 

@@ -1,0 +1,12 @@
+/*
+ * Stand-in for TextMesh Pro's TMP_Text: holds the text it would show; nothing is drawn.
+ */
+using UnityEngine;
+
+namespace TMPro
+{
+    public class TMP_Text : MonoBehaviour
+    {
+        public string text = "";
+    }
+}
