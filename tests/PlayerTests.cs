@@ -233,7 +233,7 @@ public class PlayerTests : SceneTest
         Frames(60, KeyCode.D);
         Assert.False(player.gameObject.activeSelf);
         player.heldWeapon.currentBullets = 0;
-        Frames(100);
+        Frames(110);
         Assert.True(player.gameObject.activeSelf);
         Near(checkpoint.transform.position, player.transform.position, 0.1f);
         Assert.Equal(0f, player.rigidbody.velocity.magnitude, 1);

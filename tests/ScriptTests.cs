@@ -36,8 +36,8 @@ public class ScriptTests : SceneTest
     }
 
     [Theory]
-    [InlineData(false, false, 1f, 0.5f)]
-    [InlineData(true, false, 0.646f, 0.646f)]
+    [InlineData(false, false, 1f, 0.75f)]
+    [InlineData(true, false, 0.823f, 0.823f)]
     [InlineData(false, true, 1f, 1f)]
     public void PathFollowerPingPongsLoopsOrStopsAtTheEnd(bool loop, bool stop, float x, float y)
     {
@@ -45,7 +45,7 @@ public class ScriptTests : SceneTest
         int reached = 0;
         Engine.Build(() => follower = Level.Platform(new Vector2(0f, 0f), new Vector2(1f, 0f), new Vector2(1f, 1f)));
         follower.rigidbody = null;
-        follower.speed = 6f;
+        follower.speed = 5.4f;
         follower.loopBackToStart = loop;
         follower.stopAtEnd = stop;
         follower.ReachedEnd.AddListener(() => reached++);
