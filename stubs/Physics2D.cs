@@ -84,18 +84,15 @@ namespace UnityEngine
             }
 
             colliders = Colliders();
+            var bodies = colliders.Select(c => c.attachedRigidbody).ToList();
             var pairs = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    Collider2D a = colliders[i];
-                    Collider2D b = colliders[j];
-                    Rigidbody2D bodyA = a.attachedRigidbody;
-                    Rigidbody2D bodyB = b.attachedRigidbody;
-                    if ((a.isTrigger || b.isTrigger) && bodyA != bodyB && Overlap(a.bounds, b.bounds))
+                    if ((colliders[i].isTrigger || colliders[j].isTrigger) && bodies[i] != bodies[j] && Overlap(colliders[i].bounds, colliders[j].bounds))
                     {
-                        pairs.Add((a, b));
+                        pairs.Add((colliders[i], colliders[j]));
                     }
                 }
             }
@@ -104,18 +101,14 @@ namespace UnityEngine
                 bool stays = triggerPairs.Contains((a, b));
                 Rigidbody2D bodyA = a.attachedRigidbody;
                 Rigidbody2D bodyB = b.attachedRigidbody;
-                if (stays && !(bodyA && !bodyA.sleeping) && !(bodyB && !bodyB.sleeping))
+                bool awake = bodyA && !bodyA.sleeping || bodyB && !bodyB.sleeping;
+                foreach ((Collider2D target, Collider2D other) in new[] { (a, b), (b, a) })
                 {
-                    continue;
-                }
-                string message = stays ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                if (a.isActiveAndEnabled && b.isActiveAndEnabled)
-                {
-                    SendAll(a.gameObject, message, b);
-                }
-                if (a.isActiveAndEnabled && b.isActiveAndEnabled)
-                {
-                    SendAll(b.gameObject, message, a);
+                    // A message to the first may have disabled or destroyed either one.
+                    if ((!stays || awake) && a.isActiveAndEnabled && b.isActiveAndEnabled)
+                    {
+                        SendAll(target.gameObject, stays ? "OnTriggerStay2D" : "OnTriggerEnter2D", other);
+                    }
                 }
             }
             triggerPairs = pairs;
@@ -134,10 +127,14 @@ namespace UnityEngine
         private static void Move(Rigidbody2D body, List<Collider2D> own, List<Collider2D> solid, int axis)
         {
             float distance = body.currentVelocity[axis] * Time.fixedDeltaTime;
+            if (distance == 0f)
+            {
+                return;
+            }
             body.transform.position += Along(axis, distance);
             foreach (Collider2D collider in own)
             {
-                foreach (Collider2D surface in solid.Where(s => distance != 0f && Overlap(collider.bounds, s.bounds)))
+                foreach (Collider2D surface in solid.Where(s => Overlap(collider.bounds, s.bounds)))
                 {
                     Bounds box = collider.bounds;
                     body.transform.position += Along(axis, distance > 0f ? surface.bounds.min[axis] - box.max[axis] : surface.bounds.max[axis] - box.min[axis]);
