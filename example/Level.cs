@@ -106,7 +106,7 @@ public static class Level
         player.jumpSpeed = 7f;
         player.maxVelocityX = 6f;
         player.speedDamp = 10f;
-        player.collidingLayers = 1 << Layer("Default");
+        player.collidingLayers = 1 << Layer("Default") | 1 << Layer("Platform");
         player.dragFactor = 0.02f;
         player.dragFactorGrounded = 0.2f;
         player.mouseFollowMaxDist = 3f;

@@ -25,6 +25,7 @@ public class Goombox : MonoBehaviour
     {
         contactFilter = new ContactFilter2D();
         contactFilter.layerMask = collidingLayers;
+        contactFilter.useLayerMask = true;
         contactPoints = new ContactPoint2D[16];
     }
 

@@ -26,8 +26,8 @@ public class InGameCanvas : MonoBehaviour
         camera = Camera.main;
         
         var playerObj = GameObject.Find("Player");
-        // With no object named Player, the crosshair stays hidden and the bar's start width is
-        // never recorded.
+        // With no object named Player, the crosshair stays hidden, the bar's start width is never
+        // recorded and Update does nothing.
         if (!playerObj) return;
         player = playerObj.GetComponent<PlayerController>();
         
@@ -39,6 +39,8 @@ public class InGameCanvas : MonoBehaviour
 
     private void Update()
     {
+        if (!player) return;
+
         //Reload text for ammo
         if (player.heldWeapon != null && player.heldWeapon.GetType() != typeof(SwingyWeapon))
         {

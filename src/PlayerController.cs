@@ -101,6 +101,7 @@ public class PlayerController : MonoBehaviour, IPlayerActions
         contactPoints = new ContactPoint2D[16];
         contactFilter = new ContactFilter2D();
         contactFilter.layerMask = collidingLayers;
+        contactFilter.useLayerMask = true;
         vCam = (CinemachineVirtualCamera)FindObjectOfType(typeof(CinemachineVirtualCamera));
         
         collectedWeapons = new SortedList<int, Weapon>();
@@ -125,6 +126,9 @@ public class PlayerController : MonoBehaviour, IPlayerActions
     private void OnDisable()
     {
         input.Player.Disable();
+        // Deactivation also stops the slow-mo coroutine, so slow motion ends here.
+        inSlowMo = false;
+        Time.timeScale = 1;
     }
     
     private void Update()
@@ -399,17 +403,18 @@ public class PlayerController : MonoBehaviour, IPlayerActions
 
     public void OnFire1(InputAction.CallbackContext context)
     {
-        if (!heldWeapon) return;
+        if (!heldWeapon || !context.started) return;
         
         heldWeapon.Fire1();
     }
 
     /// <summary>
-    /// Starting replaces any coroutine still refilling the meter; toggling again while active
-    /// clears inSlowMo, which ends the drain loop on its next tick.
+    /// Only a press toggles. Starting replaces any coroutine still refilling the meter; toggling
+    /// again while active clears inSlowMo, which ends the drain loop on its next tick.
     /// </summary>
     public void OnToggleSlowMo(InputAction.CallbackContext context)
     {
+        if (!context.started) return;
         if (!inSlowMo && slowMoCurrentAmount > 0)
         {
             if (slowMoCoroutine != null) StopCoroutine(slowMoCoroutine);

@@ -2,6 +2,8 @@
  * The example's own level as scene 0: the HUD, the pause menu, and the restart after a fall with
  * no checkpoint.
  */
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -35,6 +37,15 @@ public class LevelTests : SceneTest
         Frames(1);
         Assert.True(canvas.crosshair.gameObject.activeSelf);
         Near(new Vector3(2f, 3f), canvas.crosshair.transform.position);
+
+        Engine.Reset();
+        Engine.Build(() => Level.Canvas());
+        TextWriter stderr = Console.Error;
+        var errors = new StringWriter();
+        Console.SetError(errors);
+        Frames(1);
+        Console.SetError(stderr);
+        Assert.Equal("", errors.ToString());
     }
 
     [Fact]
@@ -42,17 +53,17 @@ public class LevelTests : SceneTest
     {
         InGameCanvas canvas = Level.canvas;
         Frames(1, KeyCode.Mouse1);
-        Frames(1, KeyCode.Mouse1, KeyCode.Escape);
+        Frames(1, KeyCode.Escape);
         Assert.True(GameManager.Instance.gameIsPaused && canvas.pauseMenu.activeSelf && Cursor.visible);
         Assert.Equal(0f, Time.timeScale);
         Vector2 at = Level.player.rigidbody.position;
-        Frames(30, KeyCode.Mouse1, KeyCode.D);
+        Frames(30, KeyCode.D);
         Assert.Equal(at, Level.player.rigidbody.position);
-        Frames(1, KeyCode.Mouse1, KeyCode.Escape);
+        Frames(1, KeyCode.Escape);
         Assert.False(GameManager.Instance.gameIsPaused || canvas.pauseMenu.activeSelf || Cursor.visible);
         Assert.Equal(Level.player.slowTimePercent, Time.timeScale);
 
-        Frames(1);
+        Frames(1, KeyCode.Mouse1);
         Frames(1, KeyCode.Escape);
         canvas.Pause_CreditsPressed();
         Assert.True(canvas.creditsPanel.activeInHierarchy);

@@ -100,7 +100,8 @@ public class PlayerTests : SceneTest
         Assert.True(target.isOn);
 
         Frames(20, KeyCode.Space);
-        Frames(1, KeyCode.Mouse0);
+        Frames(30, KeyCode.Mouse0);
+        Frames(1);
         Assert.Equal(2, pistol.currentBullets);
         pistol.currentBullets = 0;
         Frames(20);
@@ -174,14 +175,15 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void SlowMotionDrainsWhileHeldThenRefillsAfterTheDelay()
+    public void SlowMotionTogglesOnAPressDrainsThenRefillsAfterTheDelay()
     {
         PlayerController player = Player();
         Frames(1, KeyCode.Mouse1);
+        Frames(60);
         Assert.Equal(player.slowTimePercent, Time.timeScale);
-        Frames(60, KeyCode.Mouse1);
         Assert.Equal(2.5f, player.slowMoCurrentAmount, 1);
-        Frames(2);
+        Frames(1, KeyCode.Mouse1);
+        Frames(1);
         Assert.Equal(1f, Time.timeScale);
         float drained = player.slowMoCurrentAmount;
         Frames(50);
@@ -209,11 +211,13 @@ public class PlayerTests : SceneTest
     }
 
     [Fact]
-    public void WalkingIntoTheEnemyKillsThePlayer()
+    public void WalkingIntoTheEnemyKillsThePlayerAndEndsSlowMotion()
     {
         PlayerController player = Player(() => Level.Goombox(new Vector2(3f, 0.4f)));
-        Frames(60, KeyCode.D);
+        Frames(1, KeyCode.Mouse1);
+        Frames(90, KeyCode.D);
         Assert.False(player.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
         Assert.True(Level.enemy);
     }
 
