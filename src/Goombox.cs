@@ -33,12 +33,12 @@ public class Goombox : MonoBehaviour
     {
         grounded = Util.CheckIsGrounded(rigidbody, contactFilter, contactPoints);
 
-        float horzadd = movementSpeed * (movingRight ? 1 : -1);
+        float horizontalVelocity = movementSpeed * (movingRight ? 1 : -1);
         // Speed is set only while grounded, so in the air the body keeps the horizontal velocity
         // it had when it left the ground.
         if (grounded)
         {
-            rigidbody.velocity = new Vector2(horzadd, rigidbody.velocity.y);
+            rigidbody.velocity = new Vector2(horizontalVelocity, rigidbody.velocity.y);
         }
         
         if (grounded)
@@ -51,7 +51,7 @@ public class Goombox : MonoBehaviour
                 collider.bounds.min.y + collider.bounds.size.y / 2);
             
             ledgeCheck = Physics2D.Raycast(checkPos, Vector2.down,
-                0.05f + collider.bounds.size.y / 2, (int)collidingLayers);
+                0.05f + collider.bounds.size.y / 2, collidingLayers);
         }
 
         bool touchingWall = false;
@@ -62,16 +62,16 @@ public class Goombox : MonoBehaviour
             // Angle of the contact normal in 0 to 360 degrees. Moving right into a wall, the
             // normal (-1,0) gives 180, plus 90 gives 270, which matches. A floor normal (0,1)
             // gives 180, which is within 45 of neither 270 nor 90.
-            float dot = Mathf.Atan2(point.normal.y, point.normal.x) * Mathf.Rad2Deg;
-            if (dot < 0) dot += 360;
-            if (Mathf.Abs((dot + 90) % 360 - (movingRight ? 270 : 90)) <= 45)
+            float angle = Mathf.Atan2(point.normal.y, point.normal.x) * Mathf.Rad2Deg;
+            if (angle < 0) angle += 360;
+            if (Mathf.Abs((angle + 90) % 360 - (movingRight ? 270 : 90)) <= 45)
             {
                touchingWall = true;
             }
         }
 
         // ledgeCheck keeps its last value while airborne, but it is only consulted when grounded.
-        if ((grounded && !ledgeCheck || touchingWall))
+        if (grounded && !ledgeCheck || touchingWall)
         {
             movingRight = !movingRight;
         }
