@@ -58,14 +58,14 @@ public class PathFollower : MonoBehaviour
             Vector3 directionToObject = pathParent.transform.GetChild(pathIndex).position - transform.position;
             Vector3 directionNormalized = directionToObject.normalized;
             float offset = speed * Time.deltaTime;
-            float timeOffset = 0f;
+            float leftoverOffset = 0f;
             
             // Arrival case: this frame's step would reach or pass the target. For example, speed 4
             // and deltaTime 0.25 give offset 1. With the target 0.3 away, the object moves 0.3 and
-            // timeOffset 0.7 is spent toward the next target.
+            // leftoverOffset 0.7 is spent toward the next target.
             if (Mathf.Abs(directionToObject.magnitude) < offset)
             {
-                timeOffset = offset - Mathf.Abs(directionToObject.magnitude);
+                leftoverOffset = offset - Mathf.Abs(directionToObject.magnitude);
                 offset = Mathf.Abs(directionToObject.magnitude);
                 transform.position += directionNormalized * offset;
                 
@@ -107,12 +107,12 @@ public class PathFollower : MonoBehaviour
                 
                 if (rigidbody)
                 {
-                    rigidbody.MovePosition(rigidbody.position + (Vector2) directionNormalized * timeOffset);
+                    rigidbody.MovePosition(rigidbody.position + (Vector2) directionNormalized * leftoverOffset);
                 }
                 else
                 {
                     transform.position += (pathParent.transform
-                        .GetChild(pathIndex).position - transform.position).normalized * timeOffset;
+                        .GetChild(pathIndex).position - transform.position).normalized * leftoverOffset;
                 }
             }
             else
