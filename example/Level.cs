@@ -196,25 +196,17 @@ public static class Level
         ammo.GetComponent<Rigidbody2D>().mass = 0.05f;
         ammo.GetComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.2f);
         ammo.GetComponent<BoxCollider2D>().enabled = false;
-        AudioSource audio = ammo.GetComponent<AudioSource>();
-        switch (ammo.GetComponent(script))
+        dynamic sound = ammo.GetComponent(script);
+        sound.volumeMax = 1f;
+        sound.volumeSensitivity = 0.1f;
+        if (sound is Shell shell)
         {
-            case Bullet bullet:
-                bullet.audio = audio;
-                bullet.volumeMax = 1f;
-                bullet.volumeSensitivity = 0.1f;
-                break;
-            case Clip clip:
-                clip.audio = audio;
-                clip.volumeMax = 1f;
-                clip.volumeSensitivity = 0.1f;
-                break;
-            case Shell shell:
-                shell.impact1Sound = Sound("shell 1");
-                shell.impact2Sound = Sound("shell 2");
-                shell.volumeMax = 1f;
-                shell.volumeSensitivity = 0.1f;
-                break;
+            shell.impact1Sound = Sound("shell 1");
+            shell.impact2Sound = Sound("shell 2");
+        }
+        else
+        {
+            sound.audio = ammo.GetComponent<AudioSource>();
         }
         return ammo;
     }
